@@ -1,0 +1,8 @@
+public enum BikeState
+{
+    ACCELERATING,
+    BRAKING,
+    IDLE,
+	CRASHED
+
+}

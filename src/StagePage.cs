@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class StagePage : MonoBehaviour
+{
+    public StageCell[] cells;
+}
