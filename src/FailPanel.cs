@@ -99,6 +99,7 @@ public class FailPanel : Panel
             StoreRow row2 = TableManager.StoreTable.GetRow(testBikeid);
             imageTestBike.sprite = Resources.Load<Sprite>(string.Format("Icon/{0}", row2.Icon));
             textBikeName.text = row2.Name;
+            imageTestBike.transform.parent.gameObject.SetActive(true);
         }
         else
         {

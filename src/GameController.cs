@@ -172,28 +172,28 @@ public class GameController : MonoBehaviour {
             return;
         }
 
-        if(bike.State != BikeState.CRASHED && !gaming)
+        if(bike.State != Bike.BikeState.CRASHED && !gaming)
         {
             return;
         }
 
         angleSpeed = 0;
-        if (bike.State != BikeState.CRASHED)
+        if (bike.State != Bike.BikeState.CRASHED)
         {
             if (Input.touchCount > 0)
             {
                 if (Input.GetTouch(0).position.x > Screen.width * 0.5f)
                 {
-                    bike.SetState(BikeState.ACCELERATING);
+                    bike.SetState(Bike.BikeState.ACCELERATING);
                 }
                 else
                 {
-                    bike.SetState(BikeState.BRAKING);
+                    bike.SetState(Bike.BikeState.BRAKING);
                 }
             }
             else
             {
-                bike.SetState(BikeState.IDLE);
+                bike.SetState(Bike.BikeState.IDLE);
             }
 
             angleSpeed = Input.acceleration.x * -5;
@@ -291,9 +291,9 @@ public class GameController : MonoBehaviour {
         {
             if (bike.CheckFatalCollision(board))
             {
-                if (bike.State != BikeState.CRASHED)
+                if (bike.State != Bike.BikeState.CRASHED)
                 {
-                    bike.SetState(BikeState.CRASHED);
+                    bike.SetState(Bike.BikeState.CRASHED);
                     timeOfBikeCrash = runningTime;
                     bikeCtrl.Crash();
                     Bike_OnDrop();
@@ -312,9 +312,9 @@ public class GameController : MonoBehaviour {
 				UI.gamePanel.Show();
 				Game.LoadStage(0);
 			}
-			else if(bike.State != BikeState.CRASHED)
+			else if(bike.State != Bike.BikeState.CRASHED)
 			{
-				bike.SetState(BikeState.CRASHED);
+				bike.SetState(Bike.BikeState.CRASHED);
 				timeOfBikeCrash = runningTime;
 				bikeCtrl.Crash();
                 Bike_OnDrop();

@@ -47,6 +47,14 @@ public class SDK : MonoBehaviour
     {
         if (Application.platform ==RuntimePlatform.Android)
         {
+            try
+            {
+                currActivity.Call("Payment", id, str);
+            }
+            catch(System.Exception e)
+            {
+                Debug.Log(e);
+            }
         }
     }
 
