@@ -9,14 +9,14 @@ using DG.Tweening;
 
 public static class Scenes
 {
-    /// <summary>The placeholder track: road pieces as lists of points, a gap between the second and the third.</summary>
+    /// <summary>The placeholder track: road pieces as lists of points, uphill from the start, a gap after the ramp.</summary>
     public static readonly Vector2[][] Track =
     {
-        new[] { new Vector2(0, 0.6f), new Vector2(6, 0), new Vector2(30, 0), new Vector2(40, 1.5f) },
-        new[] { new Vector2(40, 1.5f), new Vector2(44, 2.5f) },
+        new[] { new Vector2(0, 0), new Vector2(6, 1.2f), new Vector2(30, 1.2f), new Vector2(40, 2.7f) },
+        new[] { new Vector2(40, 2.7f), new Vector2(44, 3.7f) },
         new[] { new Vector2(52, 0), new Vector2(70, 0), new Vector2(80, 2), new Vector2(90, 0), new Vector2(130, 0) },
     };
-    public static readonly Vector2 StartPoint = new Vector2(3, 1.4f);
+    public static readonly Vector2 StartPoint = new Vector2(3, 1.7f);
     public static readonly Vector2 FlagPoint = new Vector2(120, 1);
 
     public static void Register()
@@ -250,7 +250,7 @@ public static class Scenes
         for (int layer = 0; layer < 2; layer++)
         {
             Transform strip = Make("Layer" + (layer + 1), background, typeof(SpriteCycle), typeof(SpriteCycleParallax)).transform;
-            strip.GetComponent<SpriteCycleParallax>().factor = new Vector2(0.2f + 0.3f * layer, 0);
+            strip.GetComponent<SpriteCycleParallax>().factor = new Vector2(-0.2f - 0.3f * layer, 0);
             for (int i = 0; i < 3; i++)
             {
                 strip.GetComponent<SpriteCycle>().spriteRenderers.Add(Sprite("bg" + (layer + 1) + "_" + (i + 1), strip, Vector2.zero, 8, 5));
@@ -275,12 +275,15 @@ public static class Scenes
             Vector2[] points = Track[r];
             for (int i = 0; i < points.Length; i++)
             {
-                Make("p" + i, road.transform).transform.position = points[i];
+                GameObject point = Make("p" + i, road.transform);
+                point.transform.position = points[i];
+                if (i + 1 < points.Length)
+                {
+                    Collider2D ground = point.AddComponent<Collider2D>();
+                    ground.offset = (points[i + 1] - points[i]) * 0.5f;
+                    ground.size = new Vector2(points[i + 1].x - points[i].x, Math.Abs(points[i + 1].y - points[i].y) + 0.2f);
+                }
             }
-            float minY = Math.Min(points[0].y, points[points.Length - 1].y), maxY = Math.Max(points[0].y, points[points.Length - 1].y);
-            Collider2D ground = road.gameObject.AddComponent<Collider2D>();
-            ground.offset = new Vector2((points[0].x + points[points.Length - 1].x) / 2, (minY + maxY) / 2);
-            ground.size = new Vector2(points[points.Length - 1].x - points[0].x, maxY - minY + 0.2f);
         }
         Transform flag = Sprite("Flag", roads, FlagPoint, 1, 2).transform;
         flag.gameObject.tag = "Flag";
