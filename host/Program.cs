@@ -70,7 +70,10 @@ public static class Host
                 Input.acceleration = new Vector3(float.Parse(arg, CultureInfo.InvariantCulture), 0, 0);
                 break;
             case "key":
-                Input.PressKey(KeyCode.Escape);
+                if (Enum.TryParse(arg, true, out KeyCode key))
+                {
+                    Input.PressKey(key);
+                }
                 break;
             case "wait":
                 frames = Math.Max(1, (int)Math.Round(float.Parse(arg, CultureInfo.InvariantCulture) * 60));

@@ -102,7 +102,6 @@ namespace UnityEngine
     public class LineRenderer : Component
     {
         public float widthMultiplier = 1f;
-        public Material material;
     }
 
     public class Material : Object { }

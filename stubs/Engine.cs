@@ -195,7 +195,8 @@ namespace UnityEngine
                     c.awoken = true;
                     Call(c, "Awake");
                 }
-                bool run = live && !c.destroyed && go.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
+                live = !c.destroyed && go.activeInHierarchy;
+                bool run = live && (!(c is Behaviour b) || b.enabled);
                 if (run != c.running)
                 {
                     c.running = run;

@@ -296,7 +296,7 @@ namespace UnityEngine
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         bool engineField = t.Assembly == typeof(Object).Assembly;
-                        if (f.IsNotSerialized || !(engineField || f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                        if (f.IsDefined(typeof(NonSerializedAttribute)) || !(engineField || f.IsPublic || f.IsDefined(typeof(SerializeField))))
                         {
                             continue;
                         }

@@ -3,6 +3,7 @@
 // engine's own physics is not rebuilt.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -51,7 +52,11 @@ namespace UnityEngine
             {
                 colliders.AddRange(Array.FindAll(root.GetComponentsInChildren<Collider2D>(), c => c.enabled));
             }
-            contacts.RemoveWhere(p => !colliders.Contains(p.Item1) || !colliders.Contains(p.Item2) ? Exit(p) : false);
+            foreach (var gone in contacts.Where(p => !colliders.Contains(p.Item1) || !colliders.Contains(p.Item2)).ToList())
+            {
+                contacts.Remove(gone);
+                Exit(gone);
+            }
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
@@ -86,14 +91,13 @@ namespace UnityEngine
             }
         }
 
-        static bool Exit((Collider2D a, Collider2D b) pair)
+        static void Exit((Collider2D a, Collider2D b) pair)
         {
             if (!pair.a.isTrigger && !pair.b.isTrigger)
             {
                 Send(pair.a, "OnCollisionExit2D", new Collision2D { collider = pair.b });
                 Send(pair.b, "OnCollisionExit2D", new Collision2D { collider = pair.a });
             }
-            return true;
         }
 
         /// <summary>To the collider's object and to the object of the Rigidbody2D above it.</summary>

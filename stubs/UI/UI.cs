@@ -43,7 +43,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : Selectable
     {
         public class ToggleEvent : UnityEvent<bool> { }
 
@@ -61,14 +61,6 @@ namespace UnityEngine.UI
                     on = value;
                     onValueChanged.Invoke(value);
                 }
-            }
-        }
-
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            if (isActiveAndEnabled && interactable)
-            {
-                isOn = !isOn;
             }
         }
     }
