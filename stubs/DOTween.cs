@@ -41,15 +41,8 @@ namespace DG.Tweening
         internal Action<float> apply;
         internal TweenCallback onComplete;
 
-        public void Kill(bool complete = false)
-        {
-            if (complete && !killed)
-            {
-                Apply(1f);
-                Complete();
-            }
-            killed = true;
-        }
+        /// <summary>Stops the tween where it is; the callers never ask to complete it.</summary>
+        public void Kill(bool complete = false) { killed = true; }
 
         public void Pause() { playing = false; }
 
@@ -259,6 +252,6 @@ namespace DG.Tweening
             });
         }
 
-        public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target); }
+        public static int DOKill(this Component target) { return DOTween.Kill(target); }
     }
 }

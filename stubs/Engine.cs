@@ -213,7 +213,7 @@ namespace UnityEngine
             }
         }
 
-        internal static void Broadcast(string message, object arg = null)
+        internal static void Broadcast(string message)
         {
             var list = new List<Component>();
             foreach (GameObject root in roots.ToArray())
@@ -224,7 +224,7 @@ namespace UnityEngine
             {
                 if (c.running)
                 {
-                    Call(c, message, arg);
+                    Call(c, message);
                 }
             }
         }

@@ -84,7 +84,8 @@ namespace UnityEngine
             }
         }
 
-        internal GameObject(bool asset) { this.asset = asset; }
+        /// <summary>An empty object for Instantiate to fill.</summary>
+        internal GameObject() { }
 
         public Transform transform { get; private set; }
 
@@ -268,7 +269,7 @@ namespace UnityEngine
     {
         internal static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(false) { name = source.name, tag = source.tag };
+            var go = new GameObject() { name = source.name, tag = source.tag };
             go.active = source.activeSelf;
             map[source] = go;
             foreach (Component c in source.components)
