@@ -290,14 +290,14 @@ public static class Scenes
         flag.gameObject.AddComponent<Collider2D>().size = new Vector2(1, 6);
     }
 
-    /// <summary>"Prefab/BikeN": a bike whose power grows with N, wheels at Bike's offsets, an inactive rider.</summary>
+    /// <summary>"Prefab/BikeN": a bike whose power grows with N; its own object is the body, with wheels at Bike's offsets and an inactive rider.</summary>
     static GameObject BuildPrefab(string path)
     {
         if (!path.StartsWith("Prefab/Bike") || !int.TryParse(path.Substring(11), out int n))
         {
             return null;
         }
-        var bike = new GameObject("Bike" + n, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(TweenSprite), typeof(BikeController));
+        var bike = new GameObject("Bike" + n, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(TweenSprite), typeof(BikeController), typeof(BikeBody));
         BikeController controller = bike.GetComponent<BikeController>();
         controller.maxPower = 140 + 12 * n;
         controller.maxAcceleration = 24 + 3 * n;
@@ -306,8 +306,8 @@ public static class Scenes
         frames.render = bike.GetComponent<SpriteRenderer>();
         frames.sprites = new[] { new Sprite("frame1", 2, 1), new Sprite("frame2", 2, 1), new Sprite("frame3", 2, 1) };
 
-        controller.bodyTFM = Make("body", bike.transform, typeof(BikeBody)).transform;
-        controller.bodyTFM.gameObject.AddComponent<Collider2D>().size = new Vector2(1.4f, 0.6f);
+        controller.bodyTFM = bike.transform;
+        bike.AddComponent<Collider2D>().size = new Vector2(1.4f, 0.6f);
         controller.frontWheelTFM = Make("frontWheel", bike.transform, typeof(WheelState), typeof(Collider2D)).transform;
         controller.frontWheelTFM.localPosition = new Vector3(0.598f, -0.6f);
         controller.backWheelTFM = Make("backWheel", bike.transform, typeof(WheelState), typeof(Collider2D)).transform;

@@ -11,7 +11,7 @@ public class RideTests : HostTest
 
     static float Timer { get { return float.Parse(TextOf("Canvas/GamePanel/content/timer"), CultureInfo.InvariantCulture); } }
 
-    static Vector3 Body { get { return GameObject.Find(Bike + "/body").transform.position; } }
+    static Vector3 Body { get { return GameObject.Find(Bike).transform.position; } }
 
     [Fact]
     public void RideOpensWithTheGuideAndRunsFromTheFirstTouch()
@@ -49,7 +49,7 @@ public class RideTests : HostTest
         Assert.True(Body.x - x < before / 2);
 
         Run("tilt -1", "wait 0.3");
-        Assert.InRange(GameObject.Find(Bike + "/body").transform.eulerAngles.z, 5f, 90f);
+        Assert.InRange(GameObject.Find(Bike).transform.eulerAngles.z, 5f, 90f);
     }
 
     [Fact]
@@ -84,7 +84,7 @@ public class RideTests : HostTest
         Start();
         EnterStage();
         var hits = new List<string>();
-        GameObject.Find(Bike + "/body").GetComponent<BikeBody>().onCollisionEnter = c => hits.Add(c.gameObject.name);
+        GameObject.Find(Bike).GetComponent<BikeBody>().onCollisionEnter = c => hits.Add(c.gameObject.name);
         string printed = Run("touch right", "tilt -1", "wait 3");
         Assert.Equal("p0", hits[0]);
         Assert.Contains("[sound] destroy", printed);
@@ -92,6 +92,7 @@ public class RideTests : HostTest
         Assert.True(Shown("Canvas/FailPanel"));
         Assert.False(Shown("Canvas/GamePanel"));
         Assert.True(Shown("man"));
+        Assert.True(GameObject.Find("man").transform.position.x > 3.5f);
         Assert.Equal(new Color(1, 1, 1, 0), GameObject.Find(Bike).GetComponent<SpriteRenderer>().color);
     }
 
