@@ -74,6 +74,7 @@ public class AudioManager : MonoBehaviour
             // Missing keys default to 0, so both start unmuted on a first run.
             SoundMute = PlayerPrefs.GetInt("SoundMute", 0) == 1;
             MusicMute = PlayerPrefs.GetInt("MusicMute", 0) == 1;
+            MusicSource.mute = MusicMute;
 
             DontDestroyOnLoad(gameObject);
         }
@@ -161,7 +162,7 @@ public class AudioManager : MonoBehaviour
         if (source)
         {
             source.clip = clip;
-            source.loop = true;
+            source.loop = loop;
             source.Play();
         }
     }
@@ -180,6 +181,9 @@ public class AudioManager : MonoBehaviour
         // Unlike sound muting, which only blocks new effects, this also mutes the music that is
         // already playing.
         AudioSource source = AudioManager.DefaultMusicSource;
-        source.mute = b;
+        if (source)
+        {
+            source.mute = b;
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class BaseRow
@@ -29,7 +30,7 @@ public class BaseRow
     public static float ToFloat(string s)
     {
         var ret = 0f;
-        float.TryParse(s, out ret);
+        float.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ret);
         return ret;
     }
 

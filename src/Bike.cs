@@ -138,7 +138,7 @@ public class Bike
     public BikeState State { get; protected set; }
     public static Bike CreateRegular(Vector2D position)
     {
-        return new Bike(REGULAR_BIKE_MAX_POWER, 32f, SUPER_BIKE_MAX_BRAKING, 2000f, position, false, false);
+        return new Bike(REGULAR_BIKE_MAX_POWER, 32f, REGULAR_BIKE_MAX_BRAKING, 2000f, position, false, false);
     }
 
     public void ApplyGravity(Vector2D gravity, float dt)

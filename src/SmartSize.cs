@@ -29,7 +29,7 @@ public class SmartSize : MonoBehaviour
 			size.x += child.sizeDelta.x;
 		}
 
-		size.x += 80 * (childCount - 1);
+		size.x += 80 * Mathf.Max(childCount - 1, 0);
 
 		TFM.sizeDelta = size;
 	}

@@ -85,7 +85,7 @@ public class StagePanel : Panel
 		 totalStars=0;
 		 transform.GetComponent<Image>().sprite = Resources.Load("ClassifyPanelBg/背景"+ UI.classifyPanel.stages,typeof(Sprite))as Sprite;
 		 UserData userData = Game.userData;
-        StageCell[] stageCells = GetComponentsInChildren<StageCell>(true);
+        StageCell[] stageCells = GetComponentsInChildren<StageCell>();
         for(int j = 0, l = stageCells.Length; j < l; j++)
         {
             totalStars+=Game.userData.StageStar(stageCells[j].StageId);
@@ -142,6 +142,7 @@ public class StagePanel : Panel
                 cell.StageId = row.Id;
                 cell.Star = star;
                 cell.IsLocked = userData.IsStageLocked(row.Id);
+                cell.gameObject.SetActive(true);
 
                 idx++;
             }

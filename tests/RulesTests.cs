@@ -58,6 +58,19 @@ public class PhysicsTests
         bike.SetState(Bike.BikeState.BRAKING);
         Run(bike, 0.3f);
         Assert.True(bike.GetVelocity().x < speed - 5f);
+
+        // The factory's regular bike brakes as hard as the one built with 48.
+        Bike regular = Bike.CreateRegular(new Vector2D(0, 1.2f));
+        bike = NewBike();
+        foreach (Bike each in new[] { bike, regular })
+        {
+            Run(each, 1f);
+            each.SetState(Bike.BikeState.ACCELERATING);
+            Run(each, 1f);
+            each.SetState(Bike.BikeState.BRAKING);
+            Run(each, 0.3f);
+        }
+        Assert.InRange(regular.GetVelocity().x, bike.GetVelocity().x - 0.5f, bike.GetVelocity().x + 0.5f);
     }
 
     [Fact]
@@ -177,6 +190,13 @@ public class GeometryAndRowTests
     {
         Assert.Equal(0, BaseRow.ToInt("x"));
         Assert.Equal(1.5f, BaseRow.ToFloat("1.5"));
+        var culture = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+        culture.NumberFormat.NumberDecimalSeparator = ",";
+        culture.NumberFormat.NumberGroupSeparator = ".";
+        var current = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = culture;
+        Assert.Equal(62.5f, BaseRow.ToFloat("62.5"));
+        System.Globalization.CultureInfo.CurrentCulture = current;
         Assert.Equal(new Vector3(1, 2, 0), BaseRow.ToVector3("1;2"));
         Assert.Equal(new Vector2(1, 2), BaseRow.ToVector2("1;2;3"));
         Assert.Equal(new List<int> { 1, 0, 3 }, BaseRow.ToListInt("1;a;3"));

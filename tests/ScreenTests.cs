@@ -17,6 +17,8 @@ public class ScreenTests : HostTest
         Assert.Equal(new[] { 1 }, Game.userData.bikes);
         Assert.Contains("\"maxStage\":1", PlayerPrefs.GetString("UserData"));
         Assert.Equal(6, UI.storePanel.GetComponentsInChildren<BikeBox>(true).Length);
+        AudioManager.PlayMusic("bgm", false);
+        Assert.False(AudioManager.DefaultMusicSource.loop);
     }
 
     [Fact]
@@ -49,6 +51,7 @@ public class ScreenTests : HostTest
 
         Restart();
         Assert.True(AudioManager.SoundMute);
+        Assert.True(AudioManager.DefaultMusicSource.mute);
         Run("click Canvas/ClassifyPanel/bg/Back", "toggle Canvas/HomePanel/Sound off", "toggle Canvas/HomePanel/Sound on");
         Assert.False(AudioManager.DefaultMusicSource.mute);
         Assert.Contains("[sound] click", Run("click Canvas/HomePanel/Start"));
