@@ -38,8 +38,8 @@ public class Bike
     /// Rest length from chassis to back wheel for the default layout: sqrt(0.534² + 0.6²) ≈ 0.803;
     /// the front one below works out to about 0.847.
     /// </summary>
-    public static float SPRING_SHOCK_ABSORBER_DIST_EQUILIBRIUM_CHASSIS_WHEEL_BACK = Mathf.Sqrt((float)(Mathf.Pow(-0.534f, 2f) + Mathf.Pow(-0.6f, 2f)));
-    public static float SPRING_SHOCK_ABSORBER_DIST_EQUILIBRIUM_CHASSIS_WHEEL_FRONT = Mathf.Sqrt((float)(Mathf.Pow(0.598f, 2f) + Mathf.Pow(-0.6f, 2f)));
+    public static float SPRING_SHOCK_ABSORBER_DIST_EQUILIBRIUM_CHASSIS_WHEEL_BACK = Mathf.Sqrt(Mathf.Pow(WHEEL_BACK_DISPLACEMENT_X_TO_CHASSIS, 2f) + Mathf.Pow(WHEEL_BACK_DISPLACEMENT_Y_TO_CHASSIS, 2f));
+    public static float SPRING_SHOCK_ABSORBER_DIST_EQUILIBRIUM_CHASSIS_WHEEL_FRONT = Mathf.Sqrt(Mathf.Pow(WHEEL_FRONT_DISPLACEMENT_X_TO_CHASSIS, 2f) + Mathf.Pow(WHEEL_FRONT_DISPLACEMENT_Y_TO_CHASSIS, 2f));
     public static float SPRING_SHOCK_ABSORBER_DIST_EQUILIBRIUM_WHEELS = 1.132f;
     public static float WHEEL_RADIUS = 0.5f;
     public Body2D bodyChassis;
@@ -67,10 +67,10 @@ public class Bike
     /// The protected constructor keeps these initial springs; the public constructor replaces them
     /// with rest lengths taken from the wheel offsets it is given.
     /// </summary>
-    public SpringShockAbsorber springShockAbsorberWheelBoard = new SpringShockAbsorber(4900f, 112f, WHEEL_RADIUS);
-    public SpringShockAbsorber springShockBetweenWheels = new SpringShockAbsorber(1600f, 40f, SPRING_SHOCK_ABSORBER_DIST_EQUILIBRIUM_WHEELS);
-    public SpringShockAbsorber springShockChassisWheelBack = new SpringShockAbsorber(1600f, 40f, SPRING_SHOCK_ABSORBER_DIST_EQUILIBRIUM_CHASSIS_WHEEL_BACK);
-    public SpringShockAbsorber springShockChassisWheelFront = new SpringShockAbsorber(1600f, 40f, SPRING_SHOCK_ABSORBER_DIST_EQUILIBRIUM_CHASSIS_WHEEL_FRONT);
+    public SpringShockAbsorber springShockAbsorberWheelBoard = new SpringShockAbsorber(SPRING_SHOCK_ABSORBER_EXTERNAL_K, SPRING_SHOCK_ABSORBER_EXTERNAL_C, WHEEL_RADIUS);
+    public SpringShockAbsorber springShockBetweenWheels = new SpringShockAbsorber(SPRING_SHOCK_ABSORBER_INTERNAL_K, SPRING_SHOCK_ABSORBER_INTERNAL_C, SPRING_SHOCK_ABSORBER_DIST_EQUILIBRIUM_WHEELS);
+    public SpringShockAbsorber springShockChassisWheelBack = new SpringShockAbsorber(SPRING_SHOCK_ABSORBER_INTERNAL_K, SPRING_SHOCK_ABSORBER_INTERNAL_C, SPRING_SHOCK_ABSORBER_DIST_EQUILIBRIUM_CHASSIS_WHEEL_BACK);
+    public SpringShockAbsorber springShockChassisWheelFront = new SpringShockAbsorber(SPRING_SHOCK_ABSORBER_INTERNAL_K, SPRING_SHOCK_ABSORBER_INTERNAL_C, SPRING_SHOCK_ABSORBER_DIST_EQUILIBRIUM_CHASSIS_WHEEL_FRONT);
 
     /// <summary>
     /// frontWheelPos and backWheelPos are offsets from position, and the spring rest lengths come
@@ -79,16 +79,16 @@ public class Bike
     /// </summary>
     public Bike(float maxPower, float maxAcceleration, float maxBreaking, Vector2D position, Vector2D frontWheelPos, Vector2D backWheelPos)
     {
-        // The zero vector is the starting velocity passed to all three bodies.
-        Vector2D vector = new Vector2D();
-        this.auxVector.Set(vector).Add(position);
-        this.bodyChassis = new Body2D(this.auxVector, vector, 1f, 0f, 0f);
+        // All three bodies start at rest.
+        Vector2D velocity = new Vector2D();
+        this.auxVector.Set(velocity).Add(position);
+        this.bodyChassis = new Body2D(this.auxVector, velocity, 1f, 0f, 0f);
         this.bodyChassis.name = "chassis";
         this.auxVector.Set(frontWheelPos).Add(position);
-        this.bodyWheelFront = new Body2D(this.auxVector, vector, 1f, 0f, 0f);
+        this.bodyWheelFront = new Body2D(this.auxVector, velocity, 1f, 0f, 0f);
         this.bodyWheelFront.name = "wheelFront";
         this.auxVector.Set(backWheelPos).Add(position);
-        this.bodyWheelBack = new Body2D(this.auxVector, vector, 1f, 0f, 0f);
+        this.bodyWheelBack = new Body2D(this.auxVector, velocity, 1f, 0f, 0f);
         this.bodyWheelBack.name = "wheelBack";
         this.composedBody = new ComposedBody();
         this.composedBody.AddBodyPart(this.bodyChassis);
@@ -100,10 +100,10 @@ public class Bike
         this.maxWheelRotation = 2000f;
         this.indestructible = false;
         this.collidable = false;
-        this.springShockAbsorberWheelBoard = new SpringShockAbsorber(4900f, 112f, WHEEL_RADIUS);
-        this.springShockBetweenWheels = new SpringShockAbsorber(1600f, 40f, this.auxVector.Set(frontWheelPos).Sub(backWheelPos).Magnitude());
-        this.springShockChassisWheelBack = new SpringShockAbsorber(1600f, 40f, backWheelPos.Magnitude());
-        this.springShockChassisWheelFront = new SpringShockAbsorber(1600f, 40f, frontWheelPos.Magnitude());
+        this.springShockAbsorberWheelBoard = new SpringShockAbsorber(SPRING_SHOCK_ABSORBER_EXTERNAL_K, SPRING_SHOCK_ABSORBER_EXTERNAL_C, WHEEL_RADIUS);
+        this.springShockBetweenWheels = new SpringShockAbsorber(SPRING_SHOCK_ABSORBER_INTERNAL_K, SPRING_SHOCK_ABSORBER_INTERNAL_C, this.auxVector.Set(frontWheelPos).Sub(backWheelPos).Magnitude());
+        this.springShockChassisWheelBack = new SpringShockAbsorber(SPRING_SHOCK_ABSORBER_INTERNAL_K, SPRING_SHOCK_ABSORBER_INTERNAL_C, backWheelPos.Magnitude());
+        this.springShockChassisWheelFront = new SpringShockAbsorber(SPRING_SHOCK_ABSORBER_INTERNAL_K, SPRING_SHOCK_ABSORBER_INTERNAL_C, frontWheelPos.Magnitude());
         this.State = BikeState.IDLE;
     }
 
@@ -113,15 +113,15 @@ public class Bike
     /// </summary>
     protected Bike(float maxPower, float maxAcceleration, float maxBreaking, float maxWheelRotation, Vector2D position, bool indestructible, bool collidable)
     {
-        Vector2D vector = new Vector2D();
+        Vector2D velocity = new Vector2D();
         this.auxVector.Set(0f, 0f).Add(position);
-        this.bodyChassis = new Body2D(this.auxVector, vector, 1f, 0f, 0f);
+        this.bodyChassis = new Body2D(this.auxVector, velocity, 1f, 0f, 0f);
         this.bodyChassis.name = "chassis";
-        this.auxVector.Set(WHEEL_FRONT_DISPLACEMENT_X_TO_CHASSIS, -0.6f).Add(position);
-        this.bodyWheelFront = new Body2D(this.auxVector, vector, 1f, 0f, 0f);
+        this.auxVector.Set(WHEEL_FRONT_DISPLACEMENT_X_TO_CHASSIS, WHEEL_FRONT_DISPLACEMENT_Y_TO_CHASSIS).Add(position);
+        this.bodyWheelFront = new Body2D(this.auxVector, velocity, 1f, 0f, 0f);
         this.bodyWheelFront.name = "wheelFront";
-        this.auxVector.Set(WHEEL_BACK_DISPLACEMENT_X_TO_CHASSIS, -0.6f).Add(position);
-        this.bodyWheelBack = new Body2D(this.auxVector, vector, 1f, 0f, 0f);
+        this.auxVector.Set(WHEEL_BACK_DISPLACEMENT_X_TO_CHASSIS, WHEEL_BACK_DISPLACEMENT_Y_TO_CHASSIS).Add(position);
+        this.bodyWheelBack = new Body2D(this.auxVector, velocity, 1f, 0f, 0f);
         this.bodyWheelBack.name = "wheelBack";
         this.composedBody = new ComposedBody();
         this.composedBody.AddBodyPart(this.bodyChassis);
@@ -138,7 +138,7 @@ public class Bike
     public BikeState State { get; protected set; }
     public static Bike CreateRegular(Vector2D position)
     {
-        return new Bike(REGULAR_BIKE_MAX_POWER, 32f, REGULAR_BIKE_MAX_BRAKING, 2000f, position, false, false);
+        return new Bike(REGULAR_BIKE_MAX_POWER, REGULAR_BIKE_MAX_ACCELERATION, REGULAR_BIKE_MAX_BRAKING, REGULAR_BIKE_MAX_WHEEL_ROTATION, position, false, false);
     }
 
     public void ApplyGravity(Vector2D gravity, float dt)
@@ -188,7 +188,7 @@ public class Bike
     /// </summary>
     public bool CheckFatalCollision(Board board)
     {
-        if ((this.State == BikeState.CRASHED) || (this.indestructible || !CheckBoardCollisionPossible(this.bodyChassis, board, 0.5f)))
+        if ((this.State == BikeState.CRASHED) || (this.indestructible || !CheckBoardCollisionPossible(this.bodyChassis, board, COLLISION_SAFE_DISTANCE_CHASSIS)))
         {
             return false;
         }
@@ -220,7 +220,7 @@ public class Bike
 
     public float CollideChassisToBoard(Board board, float dt)
     {
-        if (!(this.collidable && CheckBoardCollisionPossible(this.bodyChassis, board, 0.5f)))
+        if (!(this.collidable && CheckBoardCollisionPossible(this.bodyChassis, board, COLLISION_SAFE_DISTANCE_CHASSIS)))
         {
             return 0f;
         }
@@ -248,7 +248,7 @@ public class Bike
 
     public float GetAngleDegrees()
     {
-        return 57.29578f * GetAngleRadians();
+        return Mathf.Rad2Deg * GetAngleRadians();
     }
 
     /// <summary>
@@ -302,10 +302,10 @@ public class Bike
     {
         if (this.State != BikeState.CRASHED)
         {
-            float num = this.composedBody.Rotate_calculateDeltaAlpha(accel, FILTER_ROTATION_K, dt);
-            if (!frontWheelTouchingGround || (num >= 0f))
+            float deltaAlpha = this.composedBody.Rotate_calculateDeltaAlpha(accel, FILTER_ROTATION_K, dt);
+            if (!frontWheelTouchingGround || (deltaAlpha >= 0f))
             {
-                this.composedBody.Rotate_useDeltaAlpha(num);
+                this.composedBody.Rotate_useDeltaAlpha(deltaAlpha);
             }
         }
     }
@@ -330,19 +330,15 @@ public class Bike
         // Wheel spin is the distance travelled divided by 0.1, in radians, converted to degrees.
         // In the example above, 0.1 travelled gives 1 radian, about 57.3 degrees, which is
         // subtracted from both wheels.
-        float num = (((this.bodyChassis.velocity.Magnitude() * dt) / 0.1f) * 180f) / 3.1415927f;
+        float wheelSpin = (((this.bodyChassis.velocity.Magnitude() * dt) / 0.1f) * 180f) / Mathf.PI;
         // Wheels are placed at the chassis x offsets with y -0.32, not the -0.6 used when the bike
         // is built, rotated about the chassis by the given angle.
         this.auxVector.Set(WHEEL_BACK_DISPLACEMENT_X_TO_CHASSIS, -0.32f).Rotate(rotationAngleRad).Add(this.bodyChassis.position);
         this.bodyWheelBack.position.Set(this.auxVector);
-        // The local named bodyWheelBack is pointed at the front wheel further down; both angle
-        // updates land on the wheel bodies themselves.
-        Body2D bodyWheelBack = this.bodyWheelBack;
-        bodyWheelBack.rotationAngle -= num;
+        this.bodyWheelBack.rotationAngle -= wheelSpin;
         this.auxVector.Set(WHEEL_FRONT_DISPLACEMENT_X_TO_CHASSIS, -0.32f).Rotate(rotationAngleRad).Add(this.bodyChassis.position);
         this.bodyWheelFront.position.Set(this.auxVector);
-        bodyWheelBack = this.bodyWheelFront;
-        bodyWheelBack.rotationAngle -= num;
+        this.bodyWheelFront.rotationAngle -= wheelSpin;
     }
 
     /// <summary>
@@ -417,65 +413,59 @@ public class Bike
     /// </summary>
     protected float CollideBodyToBoard(Body2D body, Board board, float dt, bool bodyIsAccelerating, bool bodyIsBraking)
     {
-        float num = 0f;
-        Vector2D vector = this.auxVector;
-        vector.Set(Utils.ProjectionPointOnLine(body.position, board.v1, board.v2));
-        // vector2, vector4 and vector5 are all auxVector2, so each later Set overwrites the
-        // earlier value; the steps below rely on the distance check running first.
-        Vector2D vector2 = this.auxVector2;
-        vector2.Set(body.position).Sub(vector);
-        Vector2D vector3 = this.auxVector3;
-        if (vector2.Magnitude() < WHEEL_RADIUS)
+        float force = 0f;
+        this.auxVector.Set(Utils.ProjectionPointOnLine(body.position, board.v1, board.v2));
+        // auxVector2 holds the offset from the contact point, then the push direction, then the
+        // board direction, each Set overwriting the one before; the distance check runs first.
+        this.auxVector2.Set(body.position).Sub(this.auxVector);
+        if (this.auxVector2.Magnitude() < WHEEL_RADIUS)
         {
-            Vector2D vector4 = this.auxVector2;
             // Board direction (dx, dy) turned a quarter turn to (-dy, dx) gives the push
             // direction.
-            vector4.Set(board.v1.y - board.v2.y, board.v2.x - board.v1.x);
-            this.auxBodyBoard.position.Set(vector);
+            this.auxVector2.Set(board.v1.y - board.v2.y, board.v2.x - board.v1.x);
+            this.auxBodyBoard.position.Set(this.auxVector);
             this.auxBodyBoard.name = board.name;
-            num = this.springShockAbsorberWheelBoard.Apply(body, this.auxBodyBoard, vector4, dt);
-            Vector2D vector5 = this.auxVector2;
-            vector5.Set(board.v2).Sub(board.v1);
-            float magnitude = vector5.Magnitude();
+            force = this.springShockAbsorberWheelBoard.Apply(body, this.auxBodyBoard, this.auxVector2, dt);
+            this.auxVector2.Set(board.v2).Sub(board.v1);
+            float magnitude = this.auxVector2.Magnitude();
             if (bodyIsAccelerating)
             {
-                float num3;
+                float drive;
                 // Drive is capped by power. With direction (2,0), length 2 and velocity (3,0):
-                // 6·32/2 = 96 < 176, so num3 = 16 and (32·dt, 0) is added. At velocity (6,0): 192
-                // ≥ 176, so num3 = 176/12 ≈ 14.7.
-                if (Mathf.Abs((float)((vector5.Scalar(body.velocity) * this.maxAcceleration) / magnitude)) < this.maxPower)
+                // 6·32/2 = 96 < 176, so drive = 16 and (32·dt, 0) is added. At velocity (6,0): 192
+                // ≥ 176, so drive = 176/12 ≈ 14.7.
+                if (Mathf.Abs((this.auxVector2.Scalar(body.velocity) * this.maxAcceleration) / magnitude) < this.maxPower)
                 {
-                    num3 = this.maxAcceleration / magnitude;
+                    drive = this.maxAcceleration / magnitude;
                 }
                 else
                 {
-                    num3 = this.maxPower / Mathf.Abs(vector5.Scalar(body.velocity));
+                    drive = this.maxPower / Mathf.Abs(this.auxVector2.Scalar(body.velocity));
                 }
                 // Flips the drive for a body on the negative side of v1→v2, so the push direction
                 // depends on which side of the board the wheel is on.
                 if (Utils.CalculateTriangleOrientedArea(board.v1, board.v2, body.position) < 0f)
                 {
-                    num3 *= -1f;
+                    drive *= -1f;
                 }
-                vector3.Set(vector5).Mult(num3 * dt);
-                body.velocity.Add(vector3);
+                this.auxVector3.Set(this.auxVector2).Mult(drive * dt);
+                body.velocity.Add(this.auxVector3);
             }
             else if (bodyIsBraking)
             {
                 // Adds maxBreaking along the board against the velocity's component on it.
                 // Example: direction (2,0), velocity (3,0), maxBreaking 12 adds (-12·dt, 0); a
                 // zero component pushes the positive way.
-                vector3.Set(vector5).Mult(((this.maxBreaking / magnitude) * dt) * (!(vector5.Scalar(body.velocity) > 0f) ? 1f : -1f));
-                body.velocity.Add(vector3);
+                this.auxVector3.Set(this.auxVector2).Mult(((this.maxBreaking / magnitude) * dt) * (!(this.auxVector2.Scalar(body.velocity) > 0f) ? 1f : -1f));
+                body.velocity.Add(this.auxVector3);
             }
-            Vector2D vector6 = this.auxVector4;
-            vector6.Set(body.position).Sub(vector);
+            this.auxVector4.Set(body.position).Sub(this.auxVector);
             // Spin, in degrees, of the body about the contact point: (r × v)/|r|², with r running
             // from contact to centre. For r = (0, 0.5) and v = (2, 0) this is -1/0.25 = -4 rad/s,
             // about -229 degrees per second.
-            body.rotationalVelocity = 57.29578f * ((vector6.x * body.velocity.y - vector6.y * body.velocity.x) / (vector6.x * vector6.x + vector6.y * vector6.y));
+            body.rotationalVelocity = Mathf.Rad2Deg * ((this.auxVector4.x * body.velocity.y - this.auxVector4.y * body.velocity.x) / (this.auxVector4.x * this.auxVector4.x + this.auxVector4.y * this.auxVector4.y));
         }
-        return num;
+        return force;
     }
 
     public enum BikeState

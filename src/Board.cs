@@ -29,7 +29,7 @@ public class Board {
 
     public float GetAngleDegrees()
     {
-        return 57.29578f * this.GetAngleRadians();
+        return Mathf.Rad2Deg * this.GetAngleRadians();
     }
 
     public float GetAngleRadians()
@@ -45,7 +45,7 @@ public class Board {
 
     public Vector2D GetSize()
     {
-        this.auxSize.Set(Mathf.Abs((float)(this.v1.x - this.v2.x)), Mathf.Abs((float)(this.v1.y - this.v2.y)));
+        this.auxSize.Set(Mathf.Abs(this.v1.x - this.v2.x), Mathf.Abs(this.v1.y - this.v2.y));
         return this.auxSize;
     }
 
