@@ -96,9 +96,9 @@ public class FailPanel : Panel
             // Random.Range with integers excludes its upper bound, so bike 3 offers one of 4, 5 or
             // 6; bike 6 or higher hides the offer.
             testBikeid = Random.Range(Game.userData.bikeId + 1, 7);
-            StoreRow row2 = TableManager.StoreTable.GetRow(testBikeid);
-            imageTestBike.sprite = Resources.Load<Sprite>(string.Format("Icon/{0}", row2.Icon));
-            textBikeName.text = row2.Name;
+            StoreRow testRow = TableManager.StoreTable.GetRow(testBikeid);
+            imageTestBike.sprite = Resources.Load<Sprite>(string.Format("Icon/{0}", testRow.Icon));
+            textBikeName.text = testRow.Name;
             imageTestBike.transform.parent.gameObject.SetActive(true);
         }
         else

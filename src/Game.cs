@@ -55,8 +55,8 @@ public class Game : MonoBehaviour
             return;
         }
 
-        var stageText = JsonMapper.ToJson(userData);
-        PlayerPrefs.SetString("UserData", stageText);
+        var userDataText = JsonMapper.ToJson(userData);
+        PlayerPrefs.SetString("UserData", userDataText);
         PlayerPrefs.Save();
     }
 

@@ -117,8 +117,8 @@ public class GameController : MonoBehaviour {
             return;
         }
         gaming = false;
-        var gus = Camera.main.gameObject.AddComponent<BlurOptimized>();
-        gus.blurShader = Shader.Find("Hidden/FastBlur");
+        var blur = Camera.main.gameObject.AddComponent<BlurOptimized>();
+        blur.blurShader = Shader.Find("Hidden/FastBlur");
 
         UI.gamePanel.Hide();
         UI.failPanel.Show();
@@ -132,8 +132,8 @@ public class GameController : MonoBehaviour {
         }
         gaming = false;
         AudioManager.PlaySound("victory", false);
-        var gus = Camera.main.gameObject.AddComponent<BlurOptimized>();
-        gus.blurShader = Shader.Find("Hidden/FastBlur");
+        var blur = Camera.main.gameObject.AddComponent<BlurOptimized>();
+        blur.blurShader = Shader.Find("Hidden/FastBlur");
         int star = 0;
         var stageId = Game.userData.stageId;
         var row = TableManager.StageTable.GetRow(stageId);

@@ -1,7 +1,7 @@
 /*
  * Computes a damped spring force between two Body2D objects and applies it to them. It reuses
  * preallocated Vector2D scratch fields, so no vectors are created per call. Both Apply overloads
- * call CalulateForce, which fills the shared auxForce field and returns that same field, so a
+ * call CalculateForce, which fills the shared auxForce field and returns that same field, so a
  * result only holds until the next call on this instance.
  */
 using UnityEngine;
@@ -28,7 +28,7 @@ public class SpringShockAbsorber
         this.distEquilibrium = d;
     }
 
-    private Vector2D CalulateForce(Body2D b1, Body2D b2)
+    private Vector2D CalculateForce(Body2D b1, Body2D b2)
     {
         this.auxDeltaPos.Set(b2.position).Sub(b1.position);
         // Scales the separation vector to length distEquilibrium, so the next line gives the
@@ -53,7 +53,7 @@ public class SpringShockAbsorber
 
     public float Apply(Body2D b1, Body2D b2, float dt)
     {
-        this.auxForce.Set(this.CalulateForce(b1, b2));
+        this.auxForce.Set(this.CalculateForce(b1, b2));
         b2.ApplyForce(this.auxForce, dt);
         // b1 gets the same force negated, so the two bodies receive equal and opposite pushes; the
         // returned magnitude is the size of that force.
@@ -64,7 +64,7 @@ public class SpringShockAbsorber
 
     public float Apply(Body2D dynamicBody, Body2D fixedBody, Vector2D fixedBodyNormal, float dt)
     {
-        this.auxForce.Set(this.CalulateForce(dynamicBody, fixedBody));
+        this.auxForce.Set(this.CalculateForce(dynamicBody, fixedBody));
         // The magnitude is read before the projection, so the return value reports the full spring
         // force rather than its part along the normal.
         var mag = this.auxForce.Magnitude();

@@ -11,10 +11,10 @@ public class SpriteCycleParallax : MonoBehaviour {
 	public Transform target;
 	public Vector2 factor;
 
-	private SpriteCycle spriteCicle;
+	private SpriteCycle spriteCycle;
 
 	void Awake() {
-		spriteCicle = GetComponent<SpriteCycle>();
+		spriteCycle = GetComponent<SpriteCycle>();
 	}
 
 	void Start() {
@@ -24,10 +24,10 @@ public class SpriteCycleParallax : MonoBehaviour {
 	}
 
 	void Update() {
-		if(target && spriteCicle) {
+		if(target && spriteCycle) {
 			// factor.x sets how fast the layer scrolls relative to the target, and factor.y sets
 			// how far it follows vertically; a factor of 0 pins the layer.
-			spriteCicle.position = target.position.x * factor.x;
+			spriteCycle.position = target.position.x * factor.x;
 			Vector3 pos = transform.localPosition;
 			pos.y = target.position.y * factor.y;
 			transform.localPosition = pos;

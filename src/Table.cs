@@ -23,15 +23,15 @@ public class Table<T> where T : BaseRow, new()
 
 	public IEnumerator LoadDataAsync(string fileName)
 	{
-		ResourceRequest requset = Resources.LoadAsync<TextAsset>("DataTable/" + fileName);
-		while (!requset.isDone)
+		ResourceRequest request = Resources.LoadAsync<TextAsset>("DataTable/" + fileName);
+		while (!request.isDone)
         {
             yield return 0;
         }
 
-        if (requset.asset)
+        if (request.asset)
         {
-            LoadData(Decrypt((requset.asset as TextAsset).bytes));
+            LoadData(Decrypt((request.asset as TextAsset).bytes));
         }
 	}
 
@@ -74,9 +74,9 @@ public class Table<T> where T : BaseRow, new()
 
 	public T[] GetRows()
 	{
-		var row = new T[dict.Count];
-		dict.Values.CopyTo(row, 0);
-		return row;
+		var rows = new T[dict.Count];
+		dict.Values.CopyTo(rows, 0);
+		return rows;
 	}
 
 	public T GetRow(int id)

@@ -22,14 +22,13 @@ public class UserData
 
     public void UpdateStage(int stageId, int star)
     {
-		int stageIdscene=stageId;
         while (stars.Count < stageId)
         {
             stars.Add(0);
         }
         stars[stageId - 1] = star;
 
-        if (stageIdscene < 60)
+        if (stageId < Game.MAX_STAGE)
         {
             stageId++;
             maxStage = maxStage >= stageId ? maxStage : stageId;
