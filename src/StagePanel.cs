@@ -83,7 +83,7 @@ public class StagePanel : Panel
         }
 
 		 totalStars=0;
-		 transform.GetComponent<Image>().sprite = Resources.Load("ClassifyPanelBg/背景"+ UI.classifyPanel.stages,typeof(Sprite))as Sprite;
+		 transform.GetComponent<Image>().sprite = Resources.Load("ClassifyPanelBg/背景"+ UI.classifyPanel.category,typeof(Sprite))as Sprite;
 		 UserData userData = Game.userData;
         StageCell[] stageCells = GetComponentsInChildren<StageCell>();
         for(int j = 0, l = stageCells.Length; j < l; j++)
@@ -114,7 +114,7 @@ public class StagePanel : Panel
         int idx = 0;
         for (int i = 0; i < rows.Length; i++)
         {
-            if(rows[i].Gence == UI.classifyPanel.stages)
+            if(rows[i].Category == UI.classifyPanel.category)
             {
                 if (idx == stageCells.Length)
                 {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class StageRow : BaseRow
 {
-    public int Gence { get; protected set; }
+    public int Category { get; protected set; }
     public string Scene { get; protected set; }
     public float Star1 { get; protected set; }
     public float Star2 { get; protected set; }
@@ -11,7 +11,7 @@ public class StageRow : BaseRow
     public override bool Convert(string s)
     {
         var sa = s.Split(SEP);
-        Gence = ToInt(sa[0]);
+        Category = ToInt(sa[0]);
         Id = ToInt(sa[1]);
         Scene = ToString(sa[2]);
         Star1 = ToFloat(sa[3]);

@@ -17,7 +17,7 @@ public class PartsTests : HostTest
         Run("wait 0.1");
         Assert.True(loaded);
         Assert.Equal(60, TableManager.StageTable.RowCount);
-        Assert.Equal(new[] { 20, 20, 20 }, new[] { 1, 2, 3 }.Select(g => TableManager.StageTable.GetRows().Count(r => r.Gence == g)));
+        Assert.Equal(new[] { 20, 20, 20 }, new[] { 1, 2, 3 }.Select(g => TableManager.StageTable.GetRows().Count(r => r.Category == g)));
         StageRow row = TableManager.StageTable.GetRow(41);
         Assert.Equal("41", row.Scene);
         Assert.True(row.Star1 > row.Star2 && row.Star2 > row.Star3);
