@@ -79,16 +79,16 @@ public class Bike
     /// </summary>
     public Bike(float maxPower, float maxAcceleration, float maxBreaking, Vector2D position, Vector2D frontWheelPos, Vector2D backWheelPos)
     {
-        // All three bodies start at rest.
-        Vector2D velocity = new Vector2D();
-        this.auxVector.Set(velocity).Add(position);
-        this.bodyChassis = new Body2D(this.auxVector, velocity, 1f, 0f, 0f);
+        // The zero vector is the starting velocity passed to all three bodies.
+        Vector2D zero = new Vector2D();
+        this.auxVector.Set(zero).Add(position);
+        this.bodyChassis = new Body2D(this.auxVector, zero, 1f, 0f, 0f);
         this.bodyChassis.name = "chassis";
         this.auxVector.Set(frontWheelPos).Add(position);
-        this.bodyWheelFront = new Body2D(this.auxVector, velocity, 1f, 0f, 0f);
+        this.bodyWheelFront = new Body2D(this.auxVector, zero, 1f, 0f, 0f);
         this.bodyWheelFront.name = "wheelFront";
         this.auxVector.Set(backWheelPos).Add(position);
-        this.bodyWheelBack = new Body2D(this.auxVector, velocity, 1f, 0f, 0f);
+        this.bodyWheelBack = new Body2D(this.auxVector, zero, 1f, 0f, 0f);
         this.bodyWheelBack.name = "wheelBack";
         this.composedBody = new ComposedBody();
         this.composedBody.AddBodyPart(this.bodyChassis);
@@ -113,15 +113,15 @@ public class Bike
     /// </summary>
     protected Bike(float maxPower, float maxAcceleration, float maxBreaking, float maxWheelRotation, Vector2D position, bool indestructible, bool collidable)
     {
-        Vector2D velocity = new Vector2D();
+        Vector2D zero = new Vector2D();
         this.auxVector.Set(0f, 0f).Add(position);
-        this.bodyChassis = new Body2D(this.auxVector, velocity, 1f, 0f, 0f);
+        this.bodyChassis = new Body2D(this.auxVector, zero, 1f, 0f, 0f);
         this.bodyChassis.name = "chassis";
         this.auxVector.Set(WHEEL_FRONT_DISPLACEMENT_X_TO_CHASSIS, WHEEL_FRONT_DISPLACEMENT_Y_TO_CHASSIS).Add(position);
-        this.bodyWheelFront = new Body2D(this.auxVector, velocity, 1f, 0f, 0f);
+        this.bodyWheelFront = new Body2D(this.auxVector, zero, 1f, 0f, 0f);
         this.bodyWheelFront.name = "wheelFront";
         this.auxVector.Set(WHEEL_BACK_DISPLACEMENT_X_TO_CHASSIS, WHEEL_BACK_DISPLACEMENT_Y_TO_CHASSIS).Add(position);
-        this.bodyWheelBack = new Body2D(this.auxVector, velocity, 1f, 0f, 0f);
+        this.bodyWheelBack = new Body2D(this.auxVector, zero, 1f, 0f, 0f);
         this.bodyWheelBack.name = "wheelBack";
         this.composedBody = new ComposedBody();
         this.composedBody.AddBodyPart(this.bodyChassis);
