@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -190,13 +191,19 @@ public class GeometryAndRowTests
     {
         Assert.Equal(0, BaseRow.ToInt("x"));
         Assert.Equal(1.5f, BaseRow.ToFloat("1.5"));
-        var culture = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+        var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
         culture.NumberFormat.NumberDecimalSeparator = ",";
         culture.NumberFormat.NumberGroupSeparator = ".";
-        var current = System.Globalization.CultureInfo.CurrentCulture;
-        System.Globalization.CultureInfo.CurrentCulture = culture;
-        Assert.Equal(62.5f, BaseRow.ToFloat("62.5"));
-        System.Globalization.CultureInfo.CurrentCulture = current;
+        var current = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = culture;
+        try
+        {
+            Assert.Equal(62.5f, BaseRow.ToFloat("62.5"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = current;
+        }
         Assert.Equal(new Vector3(1, 2, 0), BaseRow.ToVector3("1;2"));
         Assert.Equal(new Vector2(1, 2), BaseRow.ToVector2("1;2;3"));
         Assert.Equal(new List<int> { 1, 0, 3 }, BaseRow.ToListInt("1;a;3"));
