@@ -74,7 +74,6 @@ public class AudioManager : MonoBehaviour
             // Missing keys default to 0, so both start unmuted on a first run.
             SoundMute = PlayerPrefs.GetInt("SoundMute", 0) == 1;
             MusicMute = PlayerPrefs.GetInt("MusicMute", 0) == 1;
-            MusicSource.mute = MusicMute;
 
             DontDestroyOnLoad(gameObject);
         }

@@ -17,6 +17,7 @@ namespace UnityEngine
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static string pendingScene;
         static float fixedTime;
+        static bool quitting;
 
         /// <summary>Builds the named scene's objects; the host registers it.</summary>
         public static Action<string> SceneBuilder;
@@ -92,6 +93,11 @@ namespace UnityEngine
                 Kill(obj);
             }
             Input.EndFrame();
+            if (quitting && !HasQuit)
+            {
+                Broadcast("OnApplicationQuit");
+                HasQuit = true;
+            }
             if (pendingScene != null)
             {
                 string name = pendingScene;
@@ -107,11 +113,8 @@ namespace UnityEngine
             }
         }
 
-        public static void Quit()
-        {
-            Broadcast("OnApplicationQuit");
-            HasQuit = true;
-        }
+        /// <summary>As the player does, quits once the frame that asked has ended.</summary>
+        public static void Quit() { quitting = true; }
 
         /// <summary>Destroys every object and clears time, input, tweens and the quit flag.</summary>
         public static void Reset()
@@ -124,7 +127,7 @@ namespace UnityEngine
             coroutines.Clear();
             pendingStart.Clear();
             pendingScene = null;
-            HasQuit = false;
+            HasQuit = quitting = false;
             fixedTime = 0;
             Time.Reset();
             Input.EndFrame();

@@ -58,5 +58,13 @@ public class AndroidTests : HostTest
         Assert.Contains("退出", Run("key escape"));
         Assert.True(Engine.HasQuit);
         Assert.Null(UI.classifyPanel);
+
+        Start();
+        EnterStage();
+        Run("touch right", "wait 1");
+        string printed = Run("key escape");
+        Assert.Contains("退出", printed);
+        Assert.DoesNotContain("Exception", printed);
+        Assert.True(Engine.HasQuit);
     }
 }

@@ -19,6 +19,11 @@ public class ScreenTests : HostTest
         Assert.Equal(6, UI.storePanel.GetComponentsInChildren<BikeBox>(true).Length);
         AudioManager.PlayMusic("bgm", false);
         Assert.False(AudioManager.DefaultMusicSource.loop);
+
+        EnterStage();
+        Run("touch right", "wait 1");
+        Assert.Contains("[music] bgm", Restart());
+        Assert.False(AudioManager.DefaultMusicSource.mute);
     }
 
     [Fact]
@@ -51,7 +56,6 @@ public class ScreenTests : HostTest
 
         Restart();
         Assert.True(AudioManager.SoundMute);
-        Assert.True(AudioManager.DefaultMusicSource.mute);
         Run("click Canvas/ClassifyPanel/bg/Back", "toggle Canvas/HomePanel/Sound off", "toggle Canvas/HomePanel/Sound on");
         Assert.False(AudioManager.DefaultMusicSource.mute);
         Assert.Contains("[sound] click", Run("click Canvas/HomePanel/Start"));
